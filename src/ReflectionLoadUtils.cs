@@ -10,11 +10,9 @@ namespace Dorsavel.INCA.ExperimentEnvironment.ExEnUI.Framework
     {
         public static Type LoadByAssemblyQualifiedNameOrFullName(string AssemblyName, string TypeName)
         {
-            Type ret = null;
-
             // Succeeds for assembly-qualified names or types visible to the calling assembly;
             // otherwise yields null.
-            ret = Type.GetType(TypeName);
+            Type ret = Type.GetType(TypeName);
 
             if (ret == null)
             {
