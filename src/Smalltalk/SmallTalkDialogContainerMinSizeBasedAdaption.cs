@@ -71,7 +71,7 @@ namespace Dorsavel.INCA.ExperimentEnvironment.ExEnUI.Framework.Smalltalk
                 {
                     // All failures below are caught and only logged, so on a bad type name the
                     // container stays empty and later calls see a null plugin.
-                    throw new Exception("Plugin not Found: " + Type_IDialogControl.ToString());
+                    throw new Exception("Plugin not Found: " + Type_IDialogControl);
                 }
 
                 //UserControl
@@ -198,8 +198,8 @@ namespace Dorsavel.INCA.ExperimentEnvironment.ExEnUI.Framework.Smalltalk
         {
             if (plugin != null)
             {
-                plugin.OkClicked += new EventHandler<EventArgs>(dummyPlugin_OnReportUserAction_OK);
-                plugin.CancelClicked += new EventHandler<EventArgs>(dummyPlugin_OnReportUserAction_CANCEL);
+                plugin.OkClicked += dummyPlugin_OnReportUserAction_OK;
+                plugin.CancelClicked += dummyPlugin_OnReportUserAction_CANCEL;
             }
         }
 
