@@ -198,8 +198,8 @@ namespace Dorsavel.INCA.ExperimentEnvironment.ExEnUI.Framework.Smalltalk
         {
             if (plugin != null)
             {
-                plugin.OkClicked += dummyPlugin_OnReportUserAction_OK;
-                plugin.CancelClicked += dummyPlugin_OnReportUserAction_CANCEL;
+                plugin.OkClicked += Plugin_OnReportUserAction_OK;
+                plugin.CancelClicked += Plugin_OnReportUserAction_CANCEL;
             }
         }
 
@@ -207,14 +207,14 @@ namespace Dorsavel.INCA.ExperimentEnvironment.ExEnUI.Framework.Smalltalk
         {
             if (plugin != null)
             {
-                plugin.OkClicked -= dummyPlugin_OnReportUserAction_OK;
-                plugin.CancelClicked -= dummyPlugin_OnReportUserAction_CANCEL;
+                plugin.OkClicked -= Plugin_OnReportUserAction_OK;
+                plugin.CancelClicked -= Plugin_OnReportUserAction_CANCEL;
             }
         }
 
-        private void dummyPlugin_OnReportUserAction_OK(object sender, System.EventArgs e)
+        private void Plugin_OnReportUserAction_OK(object sender, System.EventArgs e)
         {
-            Logger.LogInfo("ActiveX Framework Container - Start dummyPlugin_OnReportUserAction_OK");
+            Logger.LogInfo("ActiveX Framework Container - Start Plugin_OnReportUserAction_OK");
             try
             {
                 // OK is reported as the text of Boolean.TrueString; Cancel below sends
@@ -223,25 +223,25 @@ namespace Dorsavel.INCA.ExperimentEnvironment.ExEnUI.Framework.Smalltalk
             }
             catch (Exception ex)
             {
-                Logger.LogError("ActiveX Framework Container - Exception on dummyPlugin_OnReportUserAction_OK");
+                Logger.LogError("ActiveX Framework Container - Exception on Plugin_OnReportUserAction_OK");
                 Logger.LogException(ex);
             }
-            Logger.LogInfo("ActiveX Framework Container - Finish Success dummyPlugin_OnReportUserAction_OK");
+            Logger.LogInfo("ActiveX Framework Container - Finish Success Plugin_OnReportUserAction_OK");
         }
 
-        private void dummyPlugin_OnReportUserAction_CANCEL(object sender, System.EventArgs e)
+        private void Plugin_OnReportUserAction_CANCEL(object sender, System.EventArgs e)
         {
-            Logger.LogInfo("ActiveX Framework Container - Start dummyPlugin_OnReportUserAction_CANCEL");
+            Logger.LogInfo("ActiveX Framework Container - Start Plugin_OnReportUserAction_CANCEL");
             try
             {
                 INCAHelper.SendMessageToINCA(Boolean.FalseString, INCAHelperFunctions.ON_ENDSMALLTALKDIALOG);
             }
             catch (Exception ex)
             {
-                Logger.LogError("ActiveX Framework Container - Exception on dummyPlugin_OnReportUserAction_CANCEL");
+                Logger.LogError("ActiveX Framework Container - Exception on Plugin_OnReportUserAction_CANCEL");
                 Logger.LogException(ex);
             }
-            Logger.LogInfo("ActiveX Framework Container - Finish Success dummyPlugin_OnReportUserAction_CANCEL");
+            Logger.LogInfo("ActiveX Framework Container - Finish Success Plugin_OnReportUserAction_CANCEL");
         }
 
     }
